@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+
+namespace Braratia.BMV602BatteryMonitor
+{
+	public partial class SerialPortC : IDisposable
+	{
+		#region methods
+
+
+		private string _newLine;
+		private string _portName;
+		private System.IO.Ports.SerialDataReceivedEventHandler _dataReceived;
+		private int _readTimeout;
+
+		private System.Threading.Thread thread;
+		private bool _IsOpen;
+		private unsafe void *threadEnd;
+		private unsafe void *hCom;
+		private unsafe void *ovHandle;
+		private unsafe _OVERLAPPED *ov;
+	
+		// Methods
+		public unsafe SerialPortC(string portName, int baudRate, System.IO.Ports.Parity parity, int dataBits, System.IO.Ports.StopBits stopBits)
+		{
+            this._IsOpen = false;
+            this._portName = portName;
+            this._newLine = "\r\n";
+            // Both events are manual-reset and start unsignaled, so once set they stay signaled
+            // until ResetEvent is called.
+            ovHandle = Module1.CreateEventW(0, 1, 0, 0);
+            this.threadEnd = Module1.CreateEventW(0, 1, 0, 0);
+        }
+
+		private unsafe void closeHandles()
+		{
+			Module1.CloseHandle(this.ovHandle);
+			Module1.CloseHandle(this.threadEnd);
+		}
+
+		
+		// Properties
+		public bool IsOpen
+		{
+			get
+			{
+				return this._IsOpen;
+			}
+		}
+
+		public string NewLine
+		{
+			set
+			{
+				this._newLine = value;
+			}
+			get
+			{
+				return this._newLine;
+			}
+		}
+
+		public string PortName
+		{
+			set
+			{
+				this._portName = value;
+			}
+			get
+			{
+				return this._portName;
+			}
+		}
+
+		public event System.IO.Ports.SerialDataReceivedEventHandler DataReceived
+		{
+			// Synchronized locks on this instance, so concurrent add and remove calls run one at a
+			// time.
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+			add
+			{
+				this._dataReceived = (System.IO.Ports.SerialDataReceivedEventHandler)global::System.Delegate.Combine(this._dataReceived, value);
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+			remove
+			{
+				this._dataReceived = (System.IO.Ports.SerialDataReceivedEventHandler)global::System.Delegate.Remove(this._dataReceived, value);
+			}
+		}
+
+		protected void raise_DataReceived(object value0, System.IO.Ports.SerialDataReceivedEventArgs value1)
+		{
+			// The handler is copied to a local first, so a remove on another thread between the
+			// null check and the call cannot leave it null.
+			System.IO.Ports.SerialDataReceivedEventHandler t = this._dataReceived;
+			if (t == null)
+			{
+				return;
+			}
+			else
+			{
+				t(value0, value1);
+			}
+		}
+
+		public unsafe void Close()
+		{
+			if (!this._IsOpen)
+			{
+				throw new System.InvalidOperationException();
+			}
+			Module1.delete((void*)(this.ov));
+			Module1.SetEvent(this.threadEnd);
+			this.thread = null;
+		}
+
+		public void DiscardInBuffer()
+		{
+		}
+
+		public int ReadTimeout
+		{
+			set
+			{
+				this._readTimeout = value;
+			}
+			get
+			{
+				return this._readTimeout;
+			}
+		}
+
+		private unsafe void listenerStart()
+		{
+			// A second call while a thread is set starts nothing.
+			if (this.thread == null)
+			{
+				// A SetEvent from an earlier stop leaves threadEnd signaled, so it is cleared
+				// before the new thread starts.
+				Module1.ResetEvent(this.threadEnd);
+				System.Threading.Thread t = new global::System.Threading.Thread(new global::System.Threading.ThreadStart(this.listenThread));
+				this.thread = t;
+				t.IsBackground = true;
+				this.thread.Start();
+			}
+		}
+
+		private unsafe void listenerStop()
+		{
+			Module1.SetEvent(this.threadEnd);
+			// Clearing the field lets the next listenerStart create a thread; this does not wait
+			// for the old one to exit.
+			this.thread = null;
+		}
+
+		protected virtual unsafe void Dispose(bool t)
+		{
+			if (t)
+			{
+				Module1.CloseHandle(this.ovHandle);
+				Module1.CloseHandle(this.threadEnd);
+				return;
+			}
+		}
+
+		public void Dispose()
+		{
+			this.Dispose(true);
+			global::System.GC.SuppressFinalize(this);
+		}
+		
+
+        #endregion
+
+
+        #region fields
+
+		public static int InfiniteTimeout = -1;
+		#endregion
+	}
+}
