@@ -12,6 +12,10 @@ namespace Braratia.BMV602BatteryMonitor
 		private string _portName;
 		private System.IO.Ports.SerialDataReceivedEventHandler _dataReceived;
 		private int _readTimeout;
+		private int _baudRate;
+		private System.IO.Ports.Parity _parity;
+		private int _dataBits;
+		private System.IO.Ports.StopBits _stopBits;
 
 		private System.Threading.Thread thread;
 		private bool _IsOpen;
@@ -26,6 +30,10 @@ namespace Braratia.BMV602BatteryMonitor
             this._IsOpen = false;
             this._portName = portName;
             this._newLine = "\r\n";
+            this._baudRate = baudRate;
+            this._parity = parity;
+            this._dataBits = dataBits;
+            this._stopBits = stopBits;
             // Both events are manual-reset and start unsignaled, so once set they stay signaled
             // until ResetEvent is called.
             ovHandle = Module1.CreateEventW(0, 1, 0, 0);
@@ -114,8 +122,10 @@ namespace Braratia.BMV602BatteryMonitor
 			this.thread = null;
 		}
 
-		public void DiscardInBuffer()
+		public unsafe void DiscardInBuffer()
 		{
+			// 8 is PURGE_RXCLEAR: only the input queue is emptied.
+			Module1.PurgeComm(this.hCom, 8);
 		}
 
 		public int ReadTimeout
