@@ -134,7 +134,7 @@ namespace Braratia.BMV602BatteryMonitor
 			return 1;
 		}
 
-		// Only the count of bytes waiting is reported; errors may be null.
+		// Only the count of bytes waiting is reported; errors is not written and may be null.
 		public static int ClearCommError(void* hFile, uint* errors, _COMSTAT* stat)
 		{
 			int waiting = get_bytes_in_buffer(((CommFile)Target(hFile)).fd, true);

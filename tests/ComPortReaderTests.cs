@@ -96,7 +96,7 @@ namespace Braratia.BMV602BatteryMonitor.Tests
             return answer;
         }
 
-        private ComPortReader Open(string portName)
+        private void Open(string portName)
         {
             // ComPortReader's fields are static and shared by every instance; a program starts with no
             // reading row, where a reader before this one left a row of its own table.
@@ -105,7 +105,6 @@ namespace Braratia.BMV602BatteryMonitor.Tests
                 reader = new ComPortReader(debugWindow);
             reader.PublishNewReading += (sender, row) =>
                 reading = row.Table.Columns.Cast<DataColumn>().ToDictionary(column => column.ColumnName, column => row[column]);
-            return reader;
         }
 
         private string Field(string name)
