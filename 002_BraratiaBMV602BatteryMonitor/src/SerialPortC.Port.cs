@@ -9,10 +9,6 @@ namespace Braratia.BMV602BatteryMonitor
 
 		public unsafe void Open()
 		{
-			if (this._IsOpen)
-			{
-				throw new System.InvalidOperationException();
-			}
 			// GENERIC_READ | GENERIC_WRITE, no sharing, OPEN_EXISTING, FILE_FLAG_OVERLAPPED.
 			this.hCom = Module1.CreateFileW(this._portName, 0xC0000000, 0, null, 3, 0x40000000, null);
 			if (this.hCom == (void*)-1)
