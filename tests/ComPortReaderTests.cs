@@ -159,6 +159,7 @@ namespace Braratia.BMV602BatteryMonitor.Tests
             Open(port.Name);
             port.Send(0, "V\t12000");
             port.Send(1, "V\t99999", "Relay\tON");
+            Assert.True(WaitFor(() => Field("txtBadFramesSession") == "1"));
             port.Send(0, "V\t12500");
             port.Send(0, "H1\t1000");
             Assert.True(WaitFor(() => reading != null));
@@ -208,6 +209,12 @@ namespace Braratia.BMV602BatteryMonitor.Tests
             Open(port.Name);
             reader.PortClose();
             Assert.True(WaitFor(() => !reader.ComportIsOpen));
+
+            // Dispose closes an open port and waits for its listener.
+            SerialPortC serialPort = new SerialPortC(port.Name, 19200, System.IO.Ports.Parity.None, 8, System.IO.Ports.StopBits.One);
+            serialPort.Open();
+            serialPort.Dispose();
+            Assert.False(serialPort.IsOpen);
         }
 
         [Fact]
@@ -224,6 +231,11 @@ namespace Braratia.BMV602BatteryMonitor.Tests
             Assert.Contains("Good frames (session): 3", copied);
             Assert.Contains("Bad frames (total):    1", copied);
             Assert.Contains("Port lost", copied);
+
+            // An application exit is not cancelled.
+            FormClosingEventArgs exit = new FormClosingEventArgs(CloseReason.ApplicationExitCall, false);
+            typeof(Form).GetMethod("OnFormClosing", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(debugWindow, new object[] { exit });
+            Assert.False(exit.Cancel);
         }
     }
 }

@@ -190,9 +190,7 @@ namespace Braratia.BMV602BatteryMonitor
       _dtRecordStructure.Rows.Add(new object[] {  "H13"          , "Int32", "", false });
       _dtRecordStructure.Rows.Add(new object[] {  "H14"          , "Int32", "", false });
       _dtRecordStructure.Rows.Add(new object[] {  "H15"          , "Double", "V", false });
-      // "float" matches no case in the type switch, so H16 gets a String column while its parsed
-      // value is a double.
-      _dtRecordStructure.Rows.Add(new object[] {  "H16"          , "float", "V", false });
+      _dtRecordStructure.Rows.Add(new object[] {  "H16"          , "Double", "V", false });
 
       _dtReadings = new DataTable("Readings");
       foreach (DataRow dr in _dtRecordStructure.Rows)
@@ -353,6 +351,7 @@ namespace Braratia.BMV602BatteryMonitor
             _Checksum = 0;
             NewRow();
             _BadFrameCount++;
+            _dbw.updateSerialStats(_GoodFrameCount, _BadFrameCount);
             return;
           }
           _dbw.updateSerialStats(_GoodFrameCount, _BadFrameCount);

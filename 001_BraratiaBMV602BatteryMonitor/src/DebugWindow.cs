@@ -82,10 +82,13 @@ namespace Braratia.BMV602BatteryMonitor
 
         private void DebugWindow_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Cancelling and hiding keeps this instance alive, so the counters and the log survive
-            // until the window is shown again.
-            e.Cancel = true;
-            this.Hide();
+            // Cancelling and hiding a user's close keeps this instance alive, so the counters and the
+            // log survive until the window is shown again. An application exit or a shutdown closes it.
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                this.Hide();
+            }
         }
 
         private void cmdCopyToClipboard_Click(object sender, EventArgs e)

@@ -62,7 +62,8 @@ namespace Braratia.BMV602BatteryMonitor
 
 		private unsafe void listenThread()
 		{
-			// Every 10 ms until Close signals threadEnd, bytes waiting raise DataReceived.
+			// Every 10 ms until Close signals threadEnd, bytes waiting raise DataReceived; then the port
+			// handle is closed and ov freed.
 			while (Module1.WaitForSingleObject(this.threadEnd, 10) != 0)
 			{
 				if (this.BytesToRead > 0)
@@ -71,6 +72,7 @@ namespace Braratia.BMV602BatteryMonitor
 				}
 			}
 			Module1.CloseHandle(this.hCom);
+			Module1.delete((void*)(this.ov));
 			this._IsOpen = false;
 		}
 

@@ -117,7 +117,8 @@ namespace Braratia.BMV602BatteryMonitor
 			{
 				throw new System.InvalidOperationException();
 			}
-			Module1.delete((void*)(this.ov));
+			// The listener may still be reading through ov, so it frees ov when it ends, as it closes
+			// the port handle.
 			Module1.SetEvent(this.threadEnd);
 			this.thread = null;
 		}
@@ -167,6 +168,14 @@ namespace Braratia.BMV602BatteryMonitor
 		{
 			if (t)
 			{
+				// An open port is closed and its listener waited for, since the listener waits on
+				// threadEnd until it ends.
+				if (this._IsOpen)
+				{
+					this.Close();
+					while (this._IsOpen)
+						System.Threading.Thread.Sleep(10);
+				}
 				Module1.CloseHandle(this.ovHandle);
 				Module1.CloseHandle(this.threadEnd);
 				return;
