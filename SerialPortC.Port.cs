@@ -72,7 +72,7 @@ namespace Braratia.BMV602BatteryMonitor
 				}
 			}
 			Module1.CloseHandle(this.hCom);
-			Module1.delete((void*)(this.ov));
+			Module1.delete(this.ov);
 			this._IsOpen = false;
 		}
 

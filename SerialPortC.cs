@@ -96,18 +96,18 @@ namespace Braratia.BMV602BatteryMonitor
 			}
 		}
 
-		protected void raise_DataReceived(object value0, System.IO.Ports.SerialDataReceivedEventArgs value1)
+		protected void raise_DataReceived(object sender, System.IO.Ports.SerialDataReceivedEventArgs e)
 		{
 			// The handler is copied to a local first, so a remove on another thread between the
 			// null check and the call cannot leave it null.
-			System.IO.Ports.SerialDataReceivedEventHandler t = this._dataReceived;
-			if (t == null)
+			System.IO.Ports.SerialDataReceivedEventHandler handler = this._dataReceived;
+			if (handler == null)
 			{
 				return;
 			}
 			else
 			{
-				t(value0, value1);
+				handler(sender, e);
 			}
 		}
 
@@ -149,9 +149,8 @@ namespace Braratia.BMV602BatteryMonitor
 				// A SetEvent from an earlier stop leaves threadEnd signaled, so it is cleared
 				// before the new thread starts.
 				Module1.ResetEvent(this.threadEnd);
-				System.Threading.Thread t = new global::System.Threading.Thread(new global::System.Threading.ThreadStart(this.listenThread));
-				this.thread = t;
-				t.IsBackground = true;
+				this.thread = new global::System.Threading.Thread(new global::System.Threading.ThreadStart(this.listenThread));
+				this.thread.IsBackground = true;
 				this.thread.Start();
 			}
 		}
@@ -164,9 +163,9 @@ namespace Braratia.BMV602BatteryMonitor
 			this.thread = null;
 		}
 
-		protected virtual unsafe void Dispose(bool t)
+		protected virtual unsafe void Dispose(bool disposing)
 		{
-			if (t)
+			if (disposing)
 			{
 				// An open port is closed and its listener waited for, since the listener waits on
 				// threadEnd until it ends.
